@@ -87,7 +87,11 @@ public class MobileGameController : GameController
 	}
 	
 	public void onCashout(SlotEvent e) {
-		StartCoroutine(PersistentData.trySyncBankroll());
+		StartCoroutine(cashOut());
+	}
+
+	IEnumerator cashOut() {
+		yield return StartCoroutine(PersistentData.trySyncBankroll());
 		Application.LoadLevel("Carousel");
 	}
 	
@@ -127,7 +131,7 @@ public class MobileGameController : GameController
 		betAmount = e2.creditsPerLine * e2.linesPlayed;
 		if (inTournament && !e2.bFreeSpin) {
 			tournamentSpinsRemaining--;
-		} else {
+		} else if (!e2.bFreeSpin) {
 			PersistentData.subtractBankroll(betAmount);
 		}
 	}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Progress curves for PhantomSprite moves; EXPONENTIAL raises the linear progress to a power.
+/// </summary>
+public enum PhantomSpriteInterpolationCurveTypes
+{
+	EXPONENTIAL
+}

@@ -1,0 +1,193 @@
+// The start-up account flow, splash screen, options and share menus through the Player, against the server stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+// What the app's tests share: the server stand-in on a free loopback port, PlayerPrefs in a temp file, Setup run through the Player.
+public abstract class AppTests : IDisposable
+{
+	protected readonly GameServer server;
+	Player last;
+
+	protected AppTests()
+	{
+		if (Environment.GetEnvironmentVariable("SLOTS_PLAYERPREFS") == null)
+			Environment.SetEnvironmentVariable("SLOTS_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "slots-tests-" + Environment.ProcessId, "playerprefs.txt"));
+		PlayerPrefs.DeleteAll();
+		int port = GameServer.FreePort();
+		server = new GameServer(port, "5:3:500", "6:2:500");
+		server.Start();
+		GameData.server = "http://127.0.0.1:" + port;
+	}
+
+	// the last scene is left (its objects stop listening to the game's events) and LevelLoader's pairs are dropped
+	public void Dispose()
+	{
+		LevelLoader.Load("Carousel", new object[0]);
+		last?.Frame();
+		server.Stop();
+	}
+
+	protected Player New(bool offline = false, int tournamentId = 0)
+	{
+		return last = new Player(offline, tournamentId);
+	}
+
+	// Setup run until it leaves for the scene it chooses
+	protected Player Launch(bool offline = false, int tournamentId = 0)
+	{
+		Player p = New(offline, tournamentId);
+		p.Load("Setup");
+		if (!offline)
+			Assert.True(p.RunUntil(() => p.Scene != "Setup"));
+		return p;
+	}
+
+	protected bool Logged(string s) { lock (server.Log) return server.Log.Any(l => l.Contains(s)); }
+}
+
+[Collection("Engine")]
+public class AccountFlowTests : AppTests
+{
+	[Fact]
+	public void FirstLaunchRegistersLoadsTheAccountAndGoesToCarousel()
+	{
+		Player p = Launch();
+		Assert.Equal("Carousel", p.Scene);
+		string uid = PlayerPrefs.GetString("userId");
+		Assert.True(Logged("register.php: new user " + uid + " 'Player" + uid + "'"));
+		Assert.True(Logged("account_info.php: user " + uid + " bankroll 20000"));
+		Assert.Equal("Player" + uid, PlayerPrefs.GetString("username"));
+		Assert.Equal(16, PlayerPrefs.GetString("secret").Length);
+		Assert.Equal(20000, PersistentData.getBankroll());
+	}
+
+	[Fact]
+	public void LaterLaunchSendsThePendingDeltaWithItsToken()
+	{
+		Launch();
+		PersistentData.subtractBankroll(700);
+		Player p = Launch();
+		Assert.Equal("Carousel", p.Scene);
+		Assert.True(Logged("delta -700, bankroll now 19300"));
+		Assert.Equal(0, PersistentData.getBankDelta());
+		Assert.Equal(19300, PersistentData.getBankroll());
+	}
+
+	[Fact]
+	public void OfflineLaunchShowsTheMessageAndItsButtonGoesOn()
+	{
+		Player p = Launch(offline: true);
+		p.Frame();
+		p.Frame();
+		Assert.Contains(p.Output, l => l.Contains("No Internet Connection"));
+		p.Click(492, 328);
+		p.Frame();
+		Assert.Equal("Carousel", p.Scene);
+		Assert.Empty(server.Log);
+	}
+
+	[Fact]
+	public void TournamentLaunchGoesThroughTheSplashScreenToTheGame()
+	{
+		Player p = Launch(tournamentId: 5);
+		Assert.True(p.RunUntil(() => p.Scene == GameData.gameSceneName));
+		Assert.True(LevelLoader.getBool("inTournament"));
+		Assert.Equal(5, LevelLoader.getInt("tournamentId"));
+		Assert.True(p.RunUntil(() => Logged("tournament_detail.php: tournament 5: 3 spins")));
+	}
+
+	[Fact]
+	public void OptionsRenamesGoesBackAndOpensSupport()
+	{
+		Launch();
+		Player p = New();
+		p.Load("Options");
+		p.Click(260, 340);
+		p.Wait(200);
+		Assert.DoesNotContain("[button] optionsSkin[0]", p.Output);
+		Assert.False(Logged("set_username.php"));
+		p.Type("X");
+		Assert.Contains("[button] optionsSkin[0]", p.Output);
+		p.Click(260, 340);
+		string name = "Player" + PersistentData.userId + "X";
+		Assert.True(p.RunUntil(() => PlayerPrefs.GetString("username") == name));
+		Assert.Equal(name, PersistentData.username);
+		Assert.True(Logged("is now '" + name + "'"));
+		p.Click(780, 700);
+		Assert.Contains(p.Output, l => l.StartsWith("[url] http://www.slotstudio.example/support/"));
+		p.Click(158, 712);
+		Assert.Equal("Carousel", p.Scene);
+	}
+
+	[Fact]
+	public async Task ShareEnablesFacebookThroughTheBrowserThenDisablesIt()
+	{
+		Launch();
+		Player p = New();
+		p.Load("Share");
+		p.Frame();
+		Assert.Contains(p.Output, l => l.Contains("Connect with your Facebook account"));
+		p.Click(181, 480);
+		Assert.True(p.Quit);
+		string signin = p.Output.Single(l => l.StartsWith("[url] ")).Substring(6);
+		Assert.Equal(GameData.server + "/facebook/signin.php?userId=" + PersistentData.userId + "&secret=" + PersistentData.secret, signin);
+		await new HttpClient().GetStringAsync(signin);
+
+		Launch();
+		Assert.True(PersistentData.facebookEnabled);
+		p = New();
+		p.Load("Share");
+		p.Frame();
+		Assert.Contains(p.Output, l => l.Contains("Facebook Settings"));
+		p.Click(267, 192);
+		Assert.Contains("[toggle] Post Small Jackpots [x]", p.Output);
+		p.Click(181, 540);
+		Assert.Contains(p.Output, l => l.Contains("/facebook/disable.php?userId=" + PersistentData.userId));
+		Assert.False(PersistentData.facebookEnabled);
+		p.Click(235, 720);
+		Assert.Equal("Carousel", p.Scene);
+	}
+
+	[Fact]
+	public async Task ServerAcceptsOnlyTheTokenBuiltFromItsChallenge()
+	{
+		Launch();
+		string q = GameData.server + "/update_bankroll.php?uid=" + PersistentData.userId + "&secret=" + PersistentData.secret + "&delta=50";
+		HttpClient http = new HttpClient();
+		for (int wrong = 1; wrong >= 0; wrong--) {
+			JSONObject c = new JSONObject(await http.GetStringAsync(q));
+			long t = (long)c.getULong("t");
+			string a = Util.Md5Sum(c.getString("c") + (t - 7 + wrong) + "50" + PersistentData.userId + Device.getDeviceId());
+			JSONObject r = new JSONObject(await http.GetStringAsync(q + "&t=" + t + "&a=" + a));
+			Assert.Equal(wrong == 1 ? "bad token" : "ok", r.getString("status"));
+			Assert.Equal(wrong == 1 ? 0UL : 20050UL, r.getULong("bankroll"));
+		}
+	}
+
+	[Fact]
+	public void JsonReadsNumbersGivenAsNumbersOrTextAndMissingKeysAsNothing()
+	{
+		JSONObject j = new JSONObject("{\"userId\":\"18446744073709551615\",\"spins\":25,\"entryFee\":\"300\",\"c\":\"ab\"}");
+		Assert.Equal(ulong.MaxValue, j.getULong("userId"));
+		Assert.Equal(25, j.getInteger("spins"));
+		Assert.Equal(300, j.getInteger("entryFee"));
+		Assert.Equal("ab", j.getString("c"));
+		Assert.Equal(0, j.getInteger("success"));
+		Assert.Null(j.getString("status"));
+	}
+
+	[Fact]
+	public void LevelLoaderForgetsOlderPairsAndReadsUnknownKeysAsFalseAndZero()
+	{
+		New();
+		LevelLoader.Load("Carousel", new object[] { "inTournament", true, "tournamentId", 9 });
+		LevelLoader.Load("Carousel", new object[] { "other", 1 });
+		Assert.False(LevelLoader.getBool("inTournament"));
+		Assert.Equal(0, LevelLoader.getInt("tournamentId"));
+	}
+}

@@ -1,0 +1,136 @@
+// MobileGameController's jobs in The Heist's scene (and the plain GameController in ClassicCase) through the Player, against the server stand-in.
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class GameControllerTests : AppTests
+{
+	Player Game(Player p = null)
+	{
+		p ??= Launch();
+		p.Load(GameData.gameSceneName);
+		Assert.True(p.RunUntil(() => Count(p, "INSERT_MONEY") > 0));
+		return p;
+	}
+
+	static int Count(Player p, string e) { return p.Output.Count(l => l.StartsWith("[event] " + e)); }
+
+	// the value after "name=" in the last event line of that type
+	static int Last(Player p, string e, string name)
+	{
+		string l = p.Output.Last(x => x.StartsWith("[event] " + e));
+		return int.Parse(l.Substring(l.IndexOf(name + "=") + name.Length + 1).Split(' ')[0]);
+	}
+
+	static void Spin(Player p, float x = 512, float y = 624)
+	{
+		int n = Count(p, "READY_FOR_NEW_SPIN");
+		p.Click(x, y);
+		for (int i = 0; i < 20 && !p.RunUntil(() => Count(p, "READY_FOR_NEW_SPIN") > n, 1000); i++)
+			p.Click(512, 233);	// The Heist's pick'em bonus waits for a safe to be picked
+		Assert.True(Count(p, "READY_FOR_NEW_SPIN") > n);
+	}
+
+	static int Paid(Player p) { return p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])); }
+
+	[Fact]
+	public void FirstRunPutsTheBankrollUpTo10000IntoTheGame()
+	{
+		Player p = Game();
+		Assert.Equal(10000, Last(p, "INSERT_MONEY", "credits"));
+		Assert.Equal(20000, PersistentData.getBankroll());
+	}
+
+	[Fact]
+	public void AnEmptyBankrollFirstGetsAFree10000()
+	{
+		Player p = Launch();
+		PersistentData.setBankroll(0);
+		Game(p);
+		Assert.Equal(10000, Last(p, "INSERT_MONEY", "credits"));
+		Assert.Equal(10000, PersistentData.getBankroll());
+		Assert.Equal(10000, PersistentData.getBankDelta());
+	}
+
+	[Fact]
+	public void SpinsTakeTheBetPayoutsAddAndABrokeGameIsRefilled()
+	{
+		Player p = Game();
+		p.Click(320, 624);
+		p.Find<TheHeistSlotGame>().m_iCredits = 5;
+		Spin(p);
+		int bet = Last(p, "SPIN_STARTED", "creditsPerLine") * Last(p, "SPIN_STARTED", "linesPlayed");
+		bool broke = Last(p, "READY_FOR_NEW_SPIN", "creditsIn") < bet;
+		Assert.Equal(5, bet);
+		Assert.Equal(broke, p.Output.Last().StartsWith("[event] INSERT_MONEY credits=5000"));
+		Assert.Equal(20000 - bet + Paid(p) + (broke ? 5000 : 0), PersistentData.getBankroll());
+	}
+
+	[Fact]
+	public void CashOutSyncsTheBankrollAndGoesToCarousel()
+	{
+		Player p = Game();
+		Spin(p);
+		long delta = PersistentData.getBankDelta();
+		p.Click(640, 624);
+		Assert.True(p.RunUntil(() => p.Scene == "Carousel"));
+		Assert.Equal(0, PersistentData.getBankDelta());
+		Assert.Equal(delta != 0, Logged("delta " + delta + ", bankroll now " + PersistentData.getBankroll()));
+	}
+
+	[Fact]
+	public void TournamentCountsItsSpinsDownAndSubmitsTheScore()
+	{
+		Player p = Launch(tournamentId: 6);
+		Assert.True(p.RunUntil(() => p.Output.Contains("[label] Spins Remaining 2") && Logged("delta -500")));
+		Spin(p);
+		Assert.Contains("[label] Spins Remaining 1", p.Output);
+		Spin(p);
+		int score = Last(p, "READY_FOR_NEW_SPIN", "creditsIn");
+		Assert.True(p.RunUntil(() => p.Output.Contains("[label] " + score)));
+		p.Click(512, 443);
+		Assert.True(p.RunUntil(() => p.Scene == "TournamentsMenu"));
+		Assert.True(Logged("scored " + score + " in tournament 6"));
+		Assert.Equal(19500, PersistentData.getBankroll());
+	}
+
+	[Fact]
+	public async Task BigPayoutIsPostedToFacebookWhenEnabled()
+	{
+		Launch();
+		await new HttpClient().GetStringAsync(GameData.server + "/facebook/signin.php?userId=" + PersistentData.userId + "&secret=" + PersistentData.secret);
+		Player p = Game();
+		p.Click(320, 624);
+		p.Click(10, 10);
+		Spin(p);
+		Assert.True(Paid(p) > 5 * 5);
+		Assert.True(p.RunUntil(() => Logged("facebook/post.php: posted a big win for user " + PersistentData.userId)));
+	}
+
+	[Fact]
+	public void PauseSyncsTheBankroll()
+	{
+		Player p = Game();
+		Spin(p);
+		long delta = PersistentData.getBankDelta();
+		p.Pause();
+		Assert.True(p.RunUntil(() => PersistentData.getBankDelta() == 0));
+		Assert.Equal(delta != 0, Logged("delta " + delta + ", bankroll now " + PersistentData.getBankroll()));
+	}
+
+	[Fact]
+	public void ClassicCaseRunsUnderThePlainGameController()
+	{
+		Player p = New();
+		p.Load("ClassicCase");
+		p.Frame();
+		Assert.Equal(typeof(GameController), p.Find<GameController>().GetType());
+		Assert.Equal(10000, Last(p, "INSERT_MONEY", "credits"));
+		Spin(p, 684, 620);
+		Assert.Equal(10000 - Last(p, "SPIN_STARTED", "creditsPerLine") * Last(p, "SPIN_STARTED", "linesPlayed") + Paid(p), Last(p, "READY_FOR_NEW_SPIN", "creditsIn"));
+		Assert.False(PlayerPrefs.HasKey("bankroll"));
+	}
+}
