@@ -506,7 +506,6 @@ public class FiveReelSlotGame : MonoBehaviour
 	// called by UpdateSlot: bonus input, paychart paging, a click that ends the count-up
 	public virtual void HandleInput()
 	{
-		HandleCheatInput();
 		if(m_eRenderState == RenderStates.SHOWING_BONUS)
 		{
 			HandleBonusInput();
@@ -651,6 +650,8 @@ public class FiveReelSlotGame : MonoBehaviour
 		m_pPendingFreeSpins = null;
 		m_pShowingTrigger = null;
 		m_eGameState = GameStates.PLACING_BETS;
+		m_bNeedToPlayWinningWildSound = true;
+		m_bWinUsedWild = false;
 		SetAllSymbolsState(SymbolStates.IDLE);
 		StopCreditCounterLoop();
 	}
@@ -659,8 +660,6 @@ public class FiveReelSlotGame : MonoBehaviour
 	public virtual void ResetSpinBasedVariables()
 	{
 		m_i64BonusWinAmount = 0;
-		m_bNeedToPlayWinningWildSound = true;
-		m_bWinUsedWild = false;
 	}
 
 	// starts every reel in turn on a random stop (or the cheat's)

@@ -15,8 +15,6 @@ public abstract class AppTests : IDisposable
 
 	protected AppTests()
 	{
-		if (Environment.GetEnvironmentVariable("SLOTS_PLAYERPREFS") == null)
-			Environment.SetEnvironmentVariable("SLOTS_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "slots-tests-" + Environment.ProcessId, "playerprefs.txt"));
 		PlayerPrefs.DeleteAll();
 		int port = GameServer.FreePort();
 		server = new GameServer(port, "5:3:500", "6:2:500");

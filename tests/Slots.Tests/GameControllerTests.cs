@@ -34,6 +34,13 @@ public class GameControllerTests : AppTests
 		Assert.True(Count(p, "READY_FOR_NEW_SPIN") > n);
 	}
 
+	// every row of reel i shows s[i]
+	static void Strips(Player p, params int[] s)
+	{
+		for (int i = 0; i < 5; i++)
+			p.Find<TheHeistSlotGame>().slotReels[i].InitReelStrip(new[] { s[i] }, 1);
+	}
+
 	static int Paid(Player p) { return p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])); }
 
 	[Fact]
@@ -60,13 +67,16 @@ public class GameControllerTests : AppTests
 	{
 		Player p = Game();
 		p.Click(320, 624);
-		p.Find<TheHeistSlotGame>().m_iCredits = 5;
+		Strips(p, 5, 12, 5, 7, 2);	// martini, wild, martini on the line: 2 x 5
 		Spin(p);
-		int bet = Last(p, "SPIN_STARTED", "creditsPerLine") * Last(p, "SPIN_STARTED", "linesPlayed");
-		bool broke = Last(p, "READY_FOR_NEW_SPIN", "creditsIn") < bet;
-		Assert.Equal(5, bet);
-		Assert.Equal(broke, p.Output.Last().StartsWith("[event] INSERT_MONEY credits=5000"));
-		Assert.Equal(20000 - bet + Paid(p) + (broke ? 5000 : 0), PersistentData.getBankroll());
+		Assert.Equal(5, Last(p, "SPIN_STARTED", "creditsPerLine") * Last(p, "SPIN_STARTED", "linesPlayed"));
+		Assert.Equal(10, Paid(p));
+		Assert.Equal(20000 - 5 + 10, PersistentData.getBankroll());
+		p.Find<TheHeistSlotGame>().m_iCredits = 5;
+		Strips(p, 0, 2, 3, 4, 5);	// no win
+		Spin(p);
+		Assert.StartsWith("[event] INSERT_MONEY credits=5000", p.Output.Last());
+		Assert.Equal(20000 - 5 + 10 - 5 + 5000, PersistentData.getBankroll());
 	}
 
 	[Fact]
@@ -104,7 +114,7 @@ public class GameControllerTests : AppTests
 		await new HttpClient().GetStringAsync(GameData.server + "/facebook/signin.php?userId=" + PersistentData.userId + "&secret=" + PersistentData.secret);
 		Player p = Game();
 		p.Click(320, 624);
-		p.Click(10, 10);
+		Strips(p, 2, 12, 2, 7, 5);	// diamond, wild, diamond: 50 x 5
 		Spin(p);
 		Assert.True(Paid(p) > 5 * 5);
 		Assert.True(p.RunUntil(() => Logged("facebook/post.php: posted a big win for user " + PersistentData.userId)));

@@ -16,8 +16,6 @@ public class HeistGameTests : IDisposable
 
 	public HeistGameTests()
 	{
-		if (Environment.GetEnvironmentVariable("SLOTS_PLAYERPREFS") == null)
-			Environment.SetEnvironmentVariable("SLOTS_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "slots-tests-" + Environment.ProcessId, "playerprefs.txt"));
 		PlayerPrefs.DeleteAll();
 		p = new Player(true);
 		p.Load(GameData.gameSceneName);
