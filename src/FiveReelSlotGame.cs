@@ -97,9 +97,7 @@ public class FiveReelSlotGame : MonoBehaviour
 	protected PhantomTexture gameLogoDrawable;
 	protected PhantomFont engineFont;
 	protected PhantomText m_pCreditsMeter, m_pBetMeter, m_pWinMeter, m_pInfoText, m_pLineText, m_pDenomText, m_pBannerText;
-	protected PhantomText[] m_pSkittleTexts;
 	protected PhantomText[] m_pPaychartNavTexts;
-	protected PhantomButton m_pSpinHotSpot;
 
 	// the bonus queue: pre-pay tasks run before the lines are paid, post-pay tasks after
 	public PhantomArrayList<BonusInformation> m_BonusQueue = new PhantomArrayList<BonusInformation>();
@@ -111,7 +109,6 @@ public class FiveReelSlotGame : MonoBehaviour
 	protected bool m_bPayingFreeSpinTotal;
 	protected float m_fBonusStartTime;
 
-	protected OBDERELClassicSlotCounterLoop m_pCreditCounterLoop;
 	protected Dictionary<string, PhantomSample> m_Sounds = new Dictionary<string, PhantomSample>();
 
 	protected static readonly int[][] m_ClassicReelStrips = new int[][]{
@@ -296,9 +293,6 @@ public class FiveReelSlotGame : MonoBehaviour
 			m_pPaychartNavTexts[i] = CreateText(nav[i].x + nav[i].w / 2.0f, nav[i].y + nav[i].h / 2.0f);
 			m_pPaychartNavTexts[i].SetText(navLabels[i]);
 		}
-		PhantomRect reels = SlotUtilityFunctions.GetSlotReelsClipRect(m_eSlotType);
-		m_pSpinHotSpot = new PhantomButton(reels, reels);
-		m_pSpinHotSpot.buttonEventHandler = HandlePlayRepeatBetButtonEvent;
 	}
 
 	protected PhantomText CreateText(float x, float y)
@@ -310,10 +304,9 @@ public class FiveReelSlotGame : MonoBehaviour
 		return text;
 	}
 
-	// the intro sound, the storyboard music and the credit counter loop
+	// the intro sound and the storyboard music
 	public virtual void InitSounds()
 	{
-		m_pCreditCounterLoop = new OBDERELClassicSlotCounterLoop();
 		PlaySound(GetSlotSoundFilename(SoundTypes.INTRO), false);
 		PlaySound(GetStoryboardMusicFilename(), true);
 	}
@@ -390,26 +383,14 @@ public class FiveReelSlotGame : MonoBehaviour
 		}
 	}
 
-	// when a win starts to count: the loop that fits its size
+	// when a win starts to count (a game with a count-up sound starts it here)
 	public virtual void StartCreditCounterLoop()
 	{
-		int bet = m_iPaylinesBetCount * m_iBetPerLine;
-		CreditCounterLoopTypes eType = CreditCounterLoopTypes.NORMAL;
-		if(m_i64CreditsToPayout > 50 * bet)
-		{
-			eType = CreditCounterLoopTypes.LARGE_JACKPOT;
-		}
-		else if(m_i64CreditsToPayout > 10 * bet)
-		{
-			eType = CreditCounterLoopTypes.SMALL_JACKPOT;
-		}
-		m_pCreditCounterLoop.Start(GetCounterLoopSFXFilename(eType), GetStingerSFXFilename(eType), GetCounterLoopBeatTime(eType));
 	}
 
 	// when the count-up is done
 	public virtual void StopCreditCounterLoop()
 	{
-		m_pCreditCounterLoop.Stop();
 	}
 	#endregion
 
@@ -419,7 +400,6 @@ public class FiveReelSlotGame : MonoBehaviour
 	{
 		float now = PhantomUtil.PhantomGetTimeMS();
 		PhantomSample.UpdateAllSounds();
-		m_pCreditCounterLoop.Update();
 		if(m_eRenderState == RenderStates.SHOWING_BONUS)
 		{
 			UpdateBonus();
@@ -1408,13 +1388,9 @@ public class FiveReelSlotGame : MonoBehaviour
 		m_pBannerText.Draw();
 	}
 
-	// input during a bonus round: a click collects a round that has its prize
+	// input during a bonus round: the game's own
 	public virtual void HandleBonusInput()
 	{
-		if(Input.GetMouseButtonUp(0) && m_i64BonusWinAmount > 0)
-		{
-			CheckPayoutStatus();
-		}
 	}
 	#endregion
 
@@ -1474,15 +1450,9 @@ public class FiveReelSlotGame : MonoBehaviour
 		}
 	}
 
-	// the reels are the spin button while the machine waits
+	// the game's case buttons
 	public virtual void RenderSlotCaseButtons()
 	{
-		if(m_eRenderState == RenderStates.SHOWING_REELS)
-		{
-			m_pSpinHotSpot.SetEnabled(OkToFireBetOneCredit());
-			m_pSpinHotSpot.Update();
-		}
-		m_pSpinHotSpot.Draw();
 	}
 
 	// the symbol animations step to this frame
@@ -1644,23 +1614,9 @@ public class FiveReelSlotGame : MonoBehaviour
 		}
 	}
 
-	// the line numbers beside the reels, the played ones lit
+	// the game's line markers
 	public virtual void RenderSkittles()
 	{
-		if(m_pSkittleTexts == null || m_pSkittleTexts.Length != m_iNumberOfPaylines)
-		{
-			PhantomRect reels = SlotUtilityFunctions.GetSlotReelsClipRect(m_eSlotType);
-			m_pSkittleTexts = new PhantomText[m_iNumberOfPaylines];
-			for(int i = 0; i < m_iNumberOfPaylines; i++)
-			{
-				m_pSkittleTexts[i] = CreateText(reels.x - 0.02f, reels.y + (i + 0.5f) * reels.h / m_iNumberOfPaylines);
-				m_pSkittleTexts[i].SetText((i + 1).ToString());
-			}
-		}
-		for(int i = 0; i < m_iPaylinesBetCount && i < m_pSkittleTexts.Length; i++)
-		{
-			m_pSkittleTexts[i].Draw();
-		}
 	}
 
 	// a shown trigger's banner

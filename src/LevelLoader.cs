@@ -1,4 +1,5 @@
-// Loads a scene with key/value pairs that the following scenes read (kept until the next Load).
+// Loads a scene with key/value pairs for a following scene: each pair is read once (a read takes it away), so it reaches
+// the first scene that reads it and no later one.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,11 +16,11 @@ public class LevelLoader {
 
 	public static bool getBool(string k) {
 		object v;
-		return values.TryGetValue(k, out v) && (bool)v;
+		return values.Remove(k, out v) && (bool)v;
 	}
 
 	public static int getInt(string k) {
 		object v;
-		return values.TryGetValue(k, out v) ? (int)v : 0;
+		return values.Remove(k, out v) ? (int)v : 0;
 	}
 }

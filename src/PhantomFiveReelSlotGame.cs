@@ -28,7 +28,6 @@ public class PhantomFiveReelSlotGame : FiveReelSlotGame
 	protected PhantomTexture pRightSkittles;
 	protected PhantomPoint leftSkittlesCoord;
 	protected PhantomPoint rightSkittlesCoord;
-	protected PhantomPoint bonusBannerCoord = new PhantomPoint(0.5f, 0.5f);
 
 	protected int m_iNumberOfNormalPayCounterLoops = 1;
 	protected OBDERELSlotCounterLoop[] m_pCounterLoops;
@@ -83,18 +82,15 @@ public class PhantomFiveReelSlotGame : FiveReelSlotGame
 		}
 	}
 
-	// where the engine's bonus banner shows: the middle of the reels
+	// where the game's bonus screens sit
 	public virtual void InitBonusCoords()
 	{
-		PhantomRect reels = SlotUtilityFunctions.GetSlotReelsClipRect(m_eSlotType);
-		bonusBannerCoord.Init(reels.x + reels.w / 2f, reels.y + reels.h / 2f);
 	}
 
 	// the line markers and the dashboard under the reels
 	public override void InitGraphics()
 	{
 		base.InitGraphics();
-		m_pBannerText.SetAnchorPosition(bonusBannerCoord);
 		skittleRenderer = new OBDERELSkittleRenderer(new PhantomTexture(skittleMarkersTexture), m_eSlotType, m_iNumberOfPaylines);
 		dashboardAtlas = new PhantomTexture(dashboardTexture);
 		PhantomRect smallLabel = new PhantomRect(0f, 0f, 0.025f, 0.044444446f);
@@ -152,25 +148,14 @@ public class PhantomFiveReelSlotGame : FiveReelSlotGame
 
 	public virtual void DeleteSounds()
 	{
-		for(int i = 0; i < m_pCounterLoops.Length; i++)
-		{
-			m_pCounterLoops[i].Stop();
-		}
-		m_Sounds.Clear();
 	}
 
 	public virtual void DeleteAllocatedResources()
 	{
-		paylineHighlighter = null;
-		skittleRenderer = null;
-		paylineRenderer = null;
 	}
 
 	public virtual void UnloadTextures()
 	{
-		dashboardAtlas = null;
-		pLeftSkittles = null;
-		pRightSkittles = null;
 	}
 	#endregion
 

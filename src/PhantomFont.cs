@@ -59,10 +59,14 @@ public class PhantomFont
 	}
 
 	/// <summary>
-	/// The glyph for c, or null when the font has none.
+	/// The glyph for c, or null when the font has none. A font given no characters is a whole font
+	/// texture of the digits '0'..'9' in ten equal cells across it.
 	/// </summary>
 	internal Glyph GetGlyph(char c)
 	{
+		if (m_Glyphs.Count == 0)
+			for (char d = '0'; d <= '9'; d++)
+				AddCharacter(d, new PhantomRect((d - '0') / 10f, 0f, 0.1f, 1f));
 		Glyph g;
 		m_Glyphs.TryGetValue(c, out g);
 		return g;

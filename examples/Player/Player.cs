@@ -112,7 +112,11 @@ public class Player
 			else if (f.FieldType == typeof(AudioClip))
 				f.SetValue(c, new AudioClip(f.Name, 1));
 			else if (f.FieldType == typeof(GameObject))
-				f.SetValue(c, new GameObject(f.Name));
+			{
+				GameObject prefab = new GameObject(f.Name);
+				prefab.AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(1024, 1024) { name = f.Name };
+				f.SetValue(c, prefab);
+			}
 		}
 		behaviours.Add(c);
 		return c;

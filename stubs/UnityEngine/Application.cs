@@ -66,30 +66,28 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-		readonly Task<string[]> reply;
+		readonly Task<string> reply;
 
 		public WWW(string url)
 		{
 			reply = Task.Run(() => Get(url));
 		}
 
-		static async Task<string[]> Get(string url)
+		static async Task<string> Get(string url)
 		{
 			try
 			{
 				using HttpResponseMessage r = await client.GetAsync(url);
-				string body = await r.Content.ReadAsStringAsync();
-				return new[] { body, r.IsSuccessStatusCode ? null : (int)r.StatusCode + " " + r.ReasonPhrase };
+				return await r.Content.ReadAsStringAsync();
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				return new[] { "", e.Message };
+				return "";
 			}
 		}
 
 		public bool isDone { get { return reply.IsCompleted; } }
-		public string text { get { return isDone ? reply.Result[0] : ""; } }
-		public string error { get { return isDone ? reply.Result[1] : null; } }
+		public string text { get { return isDone ? reply.Result : ""; } }
 
 		public static string EscapeURL(string s)
 		{

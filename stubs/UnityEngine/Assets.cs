@@ -23,29 +23,17 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
-		public Vector3[] normals = new Vector3[0];
 
 		public void Clear()
 		{
 			vertices = new Vector3[0];
 			uv = new Vector2[0];
 			triangles = new int[0];
-			normals = new Vector3[0];
 		}
 
+		// Nothing is lit here, so there are no normals to keep.
 		public void RecalculateNormals()
 		{
-			normals = new Vector3[vertices.Length];
-			for (int i = 0; i + 2 < triangles.Length; i += 3)
-			{
-				Vector3 a = vertices[triangles[i]], b = vertices[triangles[i + 1]], c = vertices[triangles[i + 2]];
-				float ux = b.x - a.x, uy = b.y - a.y, uz = b.z - a.z, vx = c.x - a.x, vy = c.y - a.y, vz = c.z - a.z;
-				Vector3 n = new Vector3(uy * vz - uz * vy, uz * vx - ux * vz, ux * vy - uy * vx);
-				float l = (float)Math.Sqrt(n.x * n.x + n.y * n.y + n.z * n.z);
-				if (l > 0)
-					n = new Vector3(n.x / l, n.y / l, n.z / l);
-				normals[triangles[i]] = normals[triangles[i + 1]] = normals[triangles[i + 2]] = n;
-			}
 		}
 	}
 

@@ -78,7 +78,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return (float)Host.time; } }
-		public static float deltaTime { get { return Host.deltaTime; } }
 		public static int frameCount { get { return Host.frameCount; } }
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static double time;
-		internal static float deltaTime;
 		internal static int frameCount;
 		internal static float mouseX, mouseY;
 		internal static bool down, frameDown, wasDown;
@@ -31,7 +30,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			Shown.Clear();
 			shownBefore.Clear();
-			time = deltaTime = frameCount = 0;
+			time = frameCount = 0;
 			mouseX = mouseY = 0;
 			down = frameDown = wasDown = false;
 			typed = null;
@@ -47,7 +46,6 @@ namespace UnityEngine
 		public static void AdvanceTime(float seconds)
 		{
 			time += seconds;
-			deltaTime = seconds;
 			frameCount++;
 			wasDown = frameDown;
 			frameDown = down;

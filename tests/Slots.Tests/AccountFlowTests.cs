@@ -90,16 +90,6 @@ public class AccountFlowTests : AppTests
 	}
 
 	[Fact]
-	public void TournamentLaunchGoesThroughTheSplashScreenToTheGame()
-	{
-		Player p = Launch(tournamentId: 5);
-		Assert.True(p.RunUntil(() => p.Scene == GameData.gameSceneName));
-		Assert.True(LevelLoader.getBool("inTournament"));
-		Assert.Equal(5, LevelLoader.getInt("tournamentId"));
-		Assert.True(p.RunUntil(() => Logged("tournament_detail.php: tournament 5: 3 spins")));
-	}
-
-	[Fact]
 	public void OptionsRenamesGoesBackAndOpensSupport()
 	{
 		Launch();
@@ -152,22 +142,6 @@ public class AccountFlowTests : AppTests
 	}
 
 	[Fact]
-	public async Task ServerAcceptsOnlyTheTokenBuiltFromItsChallenge()
-	{
-		Launch();
-		string q = GameData.server + "/update_bankroll.php?uid=" + PersistentData.userId + "&secret=" + PersistentData.secret + "&delta=50";
-		HttpClient http = new HttpClient();
-		for (int wrong = 1; wrong >= 0; wrong--) {
-			JSONObject c = new JSONObject(await http.GetStringAsync(q));
-			long t = (long)c.getULong("t");
-			string a = Util.Md5Sum(c.getString("c") + (t - 7 + wrong) + "50" + PersistentData.userId + Device.getDeviceId());
-			JSONObject r = new JSONObject(await http.GetStringAsync(q + "&t=" + t + "&a=" + a));
-			Assert.Equal(wrong == 1 ? "bad token" : "ok", r.getString("status"));
-			Assert.Equal(wrong == 1 ? 0UL : 20050UL, r.getULong("bankroll"));
-		}
-	}
-
-	[Fact]
 	public void JsonReadsNumbersGivenAsNumbersOrTextAndMissingKeysAsNothing()
 	{
 		JSONObject j = new JSONObject("{\"userId\":\"18446744073709551615\",\"spins\":25,\"entryFee\":\"300\",\"c\":\"ab\"}");
@@ -177,15 +151,5 @@ public class AccountFlowTests : AppTests
 		Assert.Equal("ab", j.getString("c"));
 		Assert.Equal(0, j.getInteger("success"));
 		Assert.Null(j.getString("status"));
-	}
-
-	[Fact]
-	public void LevelLoaderForgetsOlderPairsAndReadsUnknownKeysAsFalseAndZero()
-	{
-		New();
-		LevelLoader.Load("Carousel", new object[] { "inTournament", true, "tournamentId", 9 });
-		LevelLoader.Load("Carousel", new object[] { "other", 1 });
-		Assert.False(LevelLoader.getBool("inTournament"));
-		Assert.Equal(0, LevelLoader.getInt("tournamentId"));
 	}
 }

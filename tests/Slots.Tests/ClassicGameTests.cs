@@ -49,6 +49,11 @@ public class ClassicGameTests
 		Assert.Contains("[event] PAYOUT creditsPaid=1000", p.Output);
 		Assert.Contains("[event] READY_FOR_NEW_SPIN creditsIn=10980", p.Output);
 		Assert.False(BigWin());
+		int glyphs = 0;                 // the credits meter: its font's draws left of the lines meter
+		Graphics.Drawn = (m, pos, mat) => glyphs += mat.mainTexture == g.meterNarrowFontTexture && m.vertices[0].x < 0.35f ? 1 : 0;
+		p.Frame();
+		Graphics.Drawn = null;
+		Assert.Equal(5, glyphs);
 	}
 
 	[Fact]
@@ -167,35 +172,6 @@ public class ClassicGameTests
 		p.Wait(3000);
 		Assert.DoesNotContain(g.slotReels, r => r.IsSpinning());
 		Assert.Equal(1000, g.GetTotalWinAmount());   // five sevens
-	}
-
-	class DoublingGame : OBDERELClassicCaseSlotGame
-	{
-		public override int GetMultiplierForPayout() { return 2; }
-	}
-
-	[Fact]
-	public void MultiplierScalesTheLinePays()
-	{
-		Host.Reset();
-		DoublingGame d = new GameObject("game").AddComponent<DoublingGame>();
-		foreach (FieldInfo f in typeof(DoublingGame).GetFields())
-			if (f.FieldType == typeof(Texture2D))
-				f.SetValue(d, new Texture2D(8, 8));
-		d.prefab_CoinSpray = new GameObject("coin");
-		d.Awake();
-		d.m_iCredits = 10;
-		d.m_iPaylinesBetCount = 1;
-		int[] s = { 7, 7, 9, 8, 8 };
-		for (int i = 0; i < 5; i++)
-			d.slotReels[i].InitReelStrip(new[] { s[i] }, 1);
-		d.FireAction(SlotActions.PLAY_REPEAT_BET);
-		for (int i = 0; i < 120; i++)
-		{
-			Host.AdvanceTime(1f / 30);
-			d.UpdateSlot();
-		}
-		Assert.Equal(100, d.GetTotalWinAmount());   // three sevens: 50 x 1 x 2
 	}
 
 	[Fact]

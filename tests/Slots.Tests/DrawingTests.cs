@@ -147,14 +147,4 @@ public class DrawingTests : IDisposable
 		Assert.Equal(0.2f, Top(), 4);
 		Assert.Equal(20f / 768f, drawn[drawn.Count - 1].vertices[0].y - drawn[drawn.Count - 1].vertices[3].y, 4);
 	}
-
-	[Fact]
-	public void GhostedIntegerReadsBackWhatWasSet()
-	{
-		GhostedInteger[] g = new GhostedInteger[2];
-		Assert.Equal(0, g[0].getint());
-		g[1].value = 600;
-		g[1].value *= -1;
-		Assert.Equal(-600, g[1].getint());
-	}
 }

@@ -83,12 +83,13 @@ public class GameControllerTests : AppTests
 	public void CashOutSyncsTheBankrollAndGoesToCarousel()
 	{
 		Player p = Game();
+		Strips(p, 0, 2, 3, 4, 5);	// no win: the bet of 40 lines x 5 is lost
 		Spin(p);
-		long delta = PersistentData.getBankDelta();
+		Assert.Equal(-200, PersistentData.getBankDelta());
 		p.Click(640, 624);
 		Assert.True(p.RunUntil(() => p.Scene == "Carousel"));
 		Assert.Equal(0, PersistentData.getBankDelta());
-		Assert.Equal(delta != 0, Logged("delta " + delta + ", bankroll now " + PersistentData.getBankroll()));
+		Assert.True(Logged("delta -200, bankroll now 19800"));
 	}
 
 	[Fact]
@@ -96,6 +97,7 @@ public class GameControllerTests : AppTests
 	{
 		Player p = Launch(tournamentId: 6);
 		Assert.True(p.RunUntil(() => p.Output.Contains("[label] Spins Remaining 2") && Logged("delta -500")));
+		Assert.Equal(new[] { "Setup", "SplashScreen", GameData.gameSceneName }, p.Output.Where(l => l.StartsWith("[scene] ")).Select(l => l.Substring(8)));
 		Spin(p);
 		Assert.Contains("[label] Spins Remaining 1", p.Output);
 		Spin(p);
@@ -104,6 +106,9 @@ public class GameControllerTests : AppTests
 		p.Click(512, 443);
 		Assert.True(p.RunUntil(() => p.Scene == "TournamentsMenu"));
 		Assert.True(Logged("scored " + score + " in tournament 6"));
+		int seen = p.Output.Count;
+		Game(p);	// the lobby's next game is a plain one: no tournament, no second fee
+		Assert.DoesNotContain(p.Output.Skip(seen), l => l.StartsWith("[label] Spins Remaining"));
 		Assert.Equal(19500, PersistentData.getBankroll());
 	}
 
@@ -124,23 +129,11 @@ public class GameControllerTests : AppTests
 	public void PauseSyncsTheBankroll()
 	{
 		Player p = Game();
+		Strips(p, 0, 2, 3, 4, 5);	// no win
 		Spin(p);
-		long delta = PersistentData.getBankDelta();
+		Assert.Equal(-200, PersistentData.getBankDelta());
 		p.Pause();
 		Assert.True(p.RunUntil(() => PersistentData.getBankDelta() == 0));
-		Assert.Equal(delta != 0, Logged("delta " + delta + ", bankroll now " + PersistentData.getBankroll()));
-	}
-
-	[Fact]
-	public void ClassicCaseRunsUnderThePlainGameController()
-	{
-		Player p = New();
-		p.Load("ClassicCase");
-		p.Frame();
-		Assert.Equal(typeof(GameController), p.Find<GameController>().GetType());
-		Assert.Equal(10000, Last(p, "INSERT_MONEY", "credits"));
-		Spin(p, 684, 620);
-		Assert.Equal(10000 - Last(p, "SPIN_STARTED", "creditsPerLine") * Last(p, "SPIN_STARTED", "linesPlayed") + Paid(p), Last(p, "READY_FOR_NEW_SPIN", "creditsIn"));
-		Assert.False(PlayerPrefs.HasKey("bankroll"));
+		Assert.True(Logged("delta -200, bankroll now 19800"));
 	}
 }

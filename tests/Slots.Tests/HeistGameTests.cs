@@ -125,6 +125,8 @@ public class HeistGameTests : IDisposable
 		Until(Ready);
 		Assert.Equal(credits + 250, g.m_iCredits);
 		Assert.Contains("[event] PAYOUT creditsPaid=250", p.Output);
+		// the bankroll paid for the first spin only; the free spins took nothing
+		Assert.Equal(10000 - 5 + p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])), PersistentData.getBankroll());
 	}
 
 	[Fact]
