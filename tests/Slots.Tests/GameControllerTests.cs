@@ -41,7 +41,7 @@ public class GameControllerTests : AppTests
 			p.Find<TheHeistSlotGame>().slotReels[i].InitReelStrip(new[] { s[i] }, 1);
 	}
 
-	static int Paid(Player p) { return p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])); }
+	internal static int Paid(Player p) { return p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])); }
 
 	[Fact]
 	public void FirstRunPutsTheBankrollUpTo10000IntoTheGame()

@@ -126,7 +126,7 @@ public class HeistGameTests : IDisposable
 		Assert.Equal(credits + 250, g.m_iCredits);
 		Assert.Contains("[event] PAYOUT creditsPaid=250", p.Output);
 		// the bankroll paid for the first spin only; the free spins took nothing
-		Assert.Equal(10000 - 5 + p.Output.Where(l => l.StartsWith("[event] PAYOUT")).Sum(l => int.Parse(l.Split('=')[1])), PersistentData.getBankroll());
+		Assert.Equal(10000 - 5 + GameControllerTests.Paid(p), PersistentData.getBankroll());
 	}
 
 	[Fact]
