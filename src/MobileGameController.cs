@@ -153,7 +153,7 @@ public class MobileGameController : GameController
 		if (showTournamentEnded) {
 			GUI.Box(new Rect(80, 212, 860, 330), string.Empty, submitScoreSkin.customStyles[0]);
 			GUI.Label(new Rect(266, 344, 486, 60), tournamentScore.ToString());
-			if (GUI.Button(new Rect(420,415,184,56), string.Empty, submitScoreSkin.customStyles[1])) {
+			if (GUI.Button(new Rect(420,415,184,56), string.Empty, submitScoreSkin.customStyles[1]) && !submittingTournamentScore) {
 				submittingTournamentScore = true;
 				StartCoroutine(submitTournamentScore());
 			}

@@ -138,6 +138,7 @@ public class OBDERELBigDashboardButton
 			else
 			{
 				atlasTexture.Draw(drawRect, baseUVRect);
+				atlasTexture.Draw(animDrawRect, animUVRects[currentAnimFrame]);
 			}
 		}
 		else

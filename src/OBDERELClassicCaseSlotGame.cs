@@ -801,7 +801,8 @@ public class OBDERELClassicCaseSlotGame : FiveReelSlotGame
 	public void HandleIncreaseBetButton(ButtonEvent e)
 	{
 		// The bet steps through fixed presets of 5 per line on 1, 5, 20, 25 and 30 lines, giving
-		// totals of 5, 25, 100, 125 and 150. A bet of 150 or more is left unchanged.
+		// totals of 5, 25, 100, 125 and 150; the last two are held to the game's own number of
+		// lines (20 here, so 100 stays the most). A bet of 150 or more is left unchanged.
 		int betAmount = m_iBetPerLine * m_iPaylinesBetCount;
 		if(betAmount < 5)
 		{
@@ -821,24 +822,24 @@ public class OBDERELClassicCaseSlotGame : FiveReelSlotGame
 		else if(betAmount < 125)
 		{
 			m_iBetPerLine = 5;
-			m_iPaylinesBetCount = 25;
+			m_iPaylinesBetCount = System.Math.Min(25, m_iNumberOfPaylines);
 		}
 		else if(betAmount < 150)
 		{
 			m_iBetPerLine = 5;
-			m_iPaylinesBetCount = 30;
+			m_iPaylinesBetCount = System.Math.Min(30, m_iNumberOfPaylines);
 		}
 	}
 	
 	public void HandleDecreaseBetButton(ButtonEvent e)
 	{
 		// This is the reverse of the preset ladder. Any total of 5 or less is left unchanged, and
-		// any total above 125 drops to 125 however large it is.
+		// any total above 125 drops to 125 however large it is (to 100 on a 20-line game).
 		int betAmount = m_iBetPerLine * m_iPaylinesBetCount;
 		if(betAmount > 125)
 		{
 			m_iBetPerLine = 5;
-			m_iPaylinesBetCount = 25;
+			m_iPaylinesBetCount = System.Math.Min(25, m_iNumberOfPaylines);
 		}
 		else if(betAmount > 100)
 		{
@@ -1135,25 +1136,25 @@ public class OBDERELClassicCaseSlotGame : FiveReelSlotGame
 		{
 			// Only five help drawables exist. Any help index of 5 or more draws nothing here even
 			// if m_iNumberOfHelpScreens is raised.
-			if(m_iCurrentPaychartIndex == 0)
+			// Each help drawable exists only when its texture is assigned in Awake; a page whose
+			// texture was left empty draws nothing.
+			if(m_iCurrentPaychartIndex == 0 && helpScreen1Drawable != null)
 			{
-				// Each help drawable exists only when its texture is assigned in Awake. Reaching
-				// an index whose texture was left empty dereferences null.
 				helpScreen1Drawable.Draw(paychartDrawRect);
 			}
-			else if(m_iCurrentPaychartIndex == 1)
+			else if(m_iCurrentPaychartIndex == 1 && helpScreen2Drawable != null)
 			{
 				helpScreen2Drawable.Draw(paychartDrawRect);
 			}
-			else if(m_iCurrentPaychartIndex == 2)
+			else if(m_iCurrentPaychartIndex == 2 && helpScreen3Drawable != null)
 			{
 				helpScreen3Drawable.Draw(paychartDrawRect);
 			}
-			else if(m_iCurrentPaychartIndex == 3)
+			else if(m_iCurrentPaychartIndex == 3 && helpScreen4Drawable != null)
 			{
 				helpScreen4Drawable.Draw(paychartDrawRect);
 			}
-			else if(m_iCurrentPaychartIndex == 4)
+			else if(m_iCurrentPaychartIndex == 4 && helpScreen5Drawable != null)
 			{
 				helpScreen5Drawable.Draw(paychartDrawRect);
 			}

@@ -72,13 +72,15 @@ public class OBDERELClassicSlotCounterLoop
 	
 	public void Start(string strLoopSFXFilename, string strStingerSFXFilename, float loopBeatTime)
 	{
+		StopOldLoop();
 		pStartup = null;
 		pLoop = null;
 		pStinger = null;
-		// An empty loop name leaves every sample null and the state unchanged. Stop then does
+		// An empty loop name leaves every sample null and the counter idle. Stop then does
 		// nothing.
 		if (strLoopSFXFilename.Length == 0)
 		{
+			eState = SlotCreditCounterStates.IDLE;
 			return;
 		}
 		
@@ -99,12 +101,14 @@ public class OBDERELClassicSlotCounterLoop
 	
 	public void Start(string strStartupSFXFilename, string strLoopSFXFilename, string strStingerSFXFilename, float cueTime, float loopBeatTime)
 	{
+		StopOldLoop();
 		pStartup = null;
 		pLoop = null;
 		pStinger = null;
 		
 		if (strLoopSFXFilename.Length == 0)
 		{
+			eState = SlotCreditCounterStates.IDLE;
 			return;
 		}
 
@@ -171,14 +175,27 @@ public class OBDERELClassicSlotCounterLoop
 			pStartup.SetVolume(vol);
 		}
 		
-		// pLoop is not null-checked, so this call needs a prior Start that loaded a loop.
-		pLoop.SetVolume(vol);
+		if (pLoop != null)
+		{
+			pLoop.SetVolume(vol);
+		}
 		
 		if (pStinger != null)
 		{
 			pStinger.SetVolume(vol);
 		}
 	}	
+	
+	// A loop still sounding from the last Start is stopped and leaves the update list, so that
+	// neither it nor its fade keeps sounding over the new one.
+	protected void StopOldLoop()
+	{
+		if (pLoop != null)
+		{
+			pLoop.Stop();
+			pLoop.Unload();
+		}
+	}
 	
 	protected SlotCreditCounterStates eState;
 	protected float fEnderTimer;

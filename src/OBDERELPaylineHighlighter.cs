@@ -505,6 +505,8 @@ public class OBDERELPaylineHighlighter
 	public void OnDestroy()
 	{
 		Object.Destroy(paylineHighlightMesh);
+		Object.Destroy(paylineHighlightGameObject.renderer.material);
+		Object.Destroy(paylineHighlightGameObject);
 	}
 	#endregion
 }

@@ -28,6 +28,7 @@ public class OBDERELPaylineRenderer : PaylineRenderer
 		}
 		this.slotType = slotType;
 		this.numberOfLines = numberOfLines;
+		currentPayline = -1;	// no payline yet, so the first one drawn, payline 0 too, picks its tier
 	}
 
 	#region Customized Methods

@@ -302,6 +302,8 @@ public class OBDERELSkittleRenderer
 	public void OnDestroy()
 	{
 		Object.Destroy(this.skittleMesh);
+		Object.Destroy(this.skittleGameObject.renderer.material);
+		Object.Destroy(this.skittleGameObject);
 	}
 	public void SetDrawRectOffsetL(float xOffset, float yOffset)
 	{

@@ -54,12 +54,18 @@ public class OBDERELSlotCounterLoop
 	}
 	public void Start(string strLoopSFXFilename, string strStingerSFXFilename, float loopBeatTime)
 	{
-		// An empty loop name leaves the state unchanged and both samples null; Update, SetFadeIn
-		// and SetVolume then reach pLoop without a null check.
+		// A loop still sounding is stopped and leaves the update list, so its fade cannot reach the
+		// new one. An empty loop name leaves both samples null and the counter idle.
+		if (this.pLoop != null)
+		{
+			this.pLoop.Stop();
+			this.pLoop.Unload();
+		}
 		this.pLoop = null;
 		this.pStinger = null;
 		if (strLoopSFXFilename.Length == 0)
 		{
+			this.eState = SlotCreditCounterStates.IDLE;
 			return;
 		}
 		this.pLoop = new PhantomSample();
@@ -101,7 +107,10 @@ public class OBDERELSlotCounterLoop
 	}
 	public void SetVolume(int vol)
 	{
-		this.pLoop.SetVolume(vol);
+		if (this.pLoop != null)
+		{
+			this.pLoop.SetVolume(vol);
+		}
 		if (this.pStinger != null)
 		{
 			this.pStinger.SetVolume(vol);

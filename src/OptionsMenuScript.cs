@@ -58,8 +58,10 @@ public class OptionsMenuScript : MonoBehaviour {
 		url = url + "&username=" + WWW.EscapeURL(newName);
 		WWW www = new WWW(url);
 		yield return www;
-		PersistentData.username = newName;
-		PlayerPrefs.SetString("username", newName);
-		origUsername = string.Copy(newName);
+		if ("ok".Equals(new JSONObject(www.text).getString("status"))) {
+			PersistentData.username = newName;
+			PlayerPrefs.SetString("username", newName);
+			origUsername = string.Copy(newName);
+		}
 	}
 }

@@ -67,9 +67,10 @@ public class PersistentData {
 
 				jo = new JSONObject(www2.text);
 				if (jo.getString("status").Equals("ok")) {
-					setBankDelta(0);
+					// what was won or bet while the requests were out stays to be sent next time
+					setBankDelta(getBankDelta() - delta);
 					long bankroll = (long)jo.getULong("bankroll");
-					setBankroll(bankroll);
+					setBankroll(bankroll + getBankDelta());
 				}
 			}
 		}

@@ -80,7 +80,13 @@ public class SetupScript : MonoBehaviour
 		WWW www = new WWW(url);
 		yield return www;
 		print ("WWW returned");
-		JSONObject result = new JSONObject(www.text);
+		// No answer, or no account in it: nothing is saved, and the player is offered to play offline.
+		JSONObject result = www.text.Length == 0 ? null : new JSONObject(www.text);
+		if (result == null || result.getULong("userId") == 0) {
+			Debug.Log("setting mode to promptNoConnection");
+			mode = SetupMode.promptNoConnection;
+			yield break;
+		}
 		ulong uid = result.getULong("userId");
 		string username = result.getString("username");
 		string newSecret = result.getString("secret");
@@ -100,6 +106,12 @@ public class SetupScript : MonoBehaviour
 		WWW www = new WWW(GameData.server + "/account_info.php?secret=" + WWW.EscapeURL(PlayerPrefs.GetString("secret")) + "&uid=" + WWW.EscapeURL(PlayerPrefs.GetString("userId")));
 		yield return www;
 		print ("WWW returned " + www.text);
+		// No answer keeps the stored account: the player is offered to play offline, not registered anew.
+		if (www.text.Length == 0) {
+			Debug.Log("setting mode to promptNoConnection");
+			mode = SetupMode.promptNoConnection;
+			yield break;
+		}
 		JSONObject result = new JSONObject(www.text);
 		if (result.getInteger("success") == 1) {
 			bool fbEnabled = result.getInteger("facebookEnabled") == 1;

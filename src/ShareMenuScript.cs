@@ -11,9 +11,16 @@ public class ShareMenuScript : MonoBehaviour
 	
 	void Start () {
 		facebookEnabled = PersistentData.facebookEnabled;
-		postSmallWins = false;
-		postMediumWins = true;
-		postBigWins = true;
+		postSmallWins = PlayerPrefs.GetInt("postSmallWins", 0) == 1;
+		postMediumWins = PlayerPrefs.GetInt("postMediumWins", 1) == 1;
+		postBigWins = PlayerPrefs.GetInt("postBigWins", 1) == 1;
+	}
+	
+	// the jackpot choices are kept for the next visit
+	void OnDestroy () {
+		PlayerPrefs.SetInt("postSmallWins", postSmallWins ? 1 : 0);
+		PlayerPrefs.SetInt("postMediumWins", postMediumWins ? 1 : 0);
+		PlayerPrefs.SetInt("postBigWins", postBigWins ? 1 : 0);
 	}
 	
 	// Update is called once per frame

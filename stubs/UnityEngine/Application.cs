@@ -158,6 +158,11 @@ namespace UnityEngine
 			Save();
 		}
 
+		public static int GetInt(string k, int defaultValue)
+		{
+			return Prefs.TryGetValue(k, out string v) ? int.Parse(v) : defaultValue;
+		}
+
 		public static void SetInt(string k, int v)
 		{
 			SetString(k, v.ToString());

@@ -90,6 +90,24 @@ public class AccountFlowTests : AppTests
 	}
 
 	[Fact]
+	public void ServerGivingNoAnswerKeepsTheAccountAndOffersToPlayOffline()
+	{
+		Launch();
+		string uid = PlayerPrefs.GetString("userId"), secret = PlayerPrefs.GetString("secret");
+		server.Stop();	// the device has a network, the server does not answer
+		Player p = New();
+		p.Load("Setup");
+		Assert.True(p.RunUntil(() => p.Output.Any(l => l.Contains("No Internet Connection"))));
+		Assert.Equal(uid, PlayerPrefs.GetString("userId"));
+		Assert.Equal(secret, PlayerPrefs.GetString("secret"));
+		PlayerPrefs.DeleteAll();	// a new device: its registration gets no answer either
+		p = New();
+		p.Load("Setup");
+		Assert.True(p.RunUntil(() => p.Output.Any(l => l.Contains("No Internet Connection"))));
+		Assert.False(PlayerPrefs.HasKey("userId"));
+	}
+
+	[Fact]
 	public void OptionsRenamesGoesBackAndOpensSupport()
 	{
 		Launch();
@@ -134,6 +152,9 @@ public class AccountFlowTests : AppTests
 		Assert.Contains(p.Output, l => l.Contains("Facebook Settings"));
 		p.Click(267, 192);
 		Assert.Contains("[toggle] Post Small Jackpots [x]", p.Output);
+		p.Load("Share");	// the choice is kept for the next visit
+		p.Frame();
+		Assert.Equal(2, p.Output.Count(l => l == "[toggle] Post Small Jackpots [x]"));
 		p.Click(181, 540);
 		Assert.Contains(p.Output, l => l.Contains("/facebook/disable.php?userId=" + PersistentData.userId));
 		Assert.False(PersistentData.facebookEnabled);

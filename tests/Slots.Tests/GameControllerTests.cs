@@ -135,5 +135,12 @@ public class GameControllerTests : AppTests
 		p.Pause();
 		Assert.True(p.RunUntil(() => PersistentData.getBankDelta() == 0));
 		Assert.True(Logged("delta -200, bankroll now 19800"));
+		PersistentData.subtractBankroll(100);
+		p.Pause();
+		PersistentData.addBankroll(300);	// a win while the requests are out stays for the next sync
+		Assert.True(p.RunUntil(() => PersistentData.getBankDelta() != 200));
+		Assert.True(Logged("delta -100, bankroll now 19700"));
+		Assert.Equal(300, PersistentData.getBankDelta());
+		Assert.Equal(20000, PersistentData.getBankroll());
 	}
 }
