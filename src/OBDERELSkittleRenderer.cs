@@ -135,7 +135,7 @@ public class OBDERELSkittleRenderer
 			return;
 		}
 		// Width in pixels of the bet bar for each bet level, indexed by betPerLine.
-		int[] array = new int[]
+		int[] betBarWidths = new int[]
 		{
 			10,
 			8,
@@ -152,85 +152,85 @@ public class OBDERELSkittleRenderer
 		this.uvs.Clear();
 		for (int i = 0; i < paylines; i++)
 		{
-			float num;
-			float num2;
+			float width;
+			float height;
 			if (this.totalNumberOfPaylines == 40)
 			{
-				num = 0.028125f;
-				num2 = 0.025f;
+				width = 0.028125f;
+				height = 0.025f;
 			}
 			else
 			{
-				num = 0.03125f;
-				num2 = 0.036111113f;
+				width = 0.03125f;
+				height = 0.036111113f;
 			}
-			PhantomRect newRect;
-			PhantomRect newRect2;
+			PhantomRect drawRect;
+			PhantomRect uvRect;
 			if (this.totalNumberOfPaylines == 40)
 			{
 				// Centres the marker on its table point; for example, 40-line marker 0 gets x =
 				// 0.20703125 - 0.028125 / 2 = 0.19296875.
-				newRect = new PhantomRect(this.obderel40LineSkittleDrawCoords[i].x - num / 2f, this.obderel40LineSkittleDrawCoords[i].y - num2 / 2f, num, num2);
+				drawRect = new PhantomRect(this.obderel40LineSkittleDrawCoords[i].x - width / 2f, this.obderel40LineSkittleDrawCoords[i].y - height / 2f, width, height);
 				if (i < 20)
 				{
 					// Atlas row of 20 tiles spaced 37 px on a 1024 px texture; markers 20-39
 					// continue on a second row at v 0.5742.
-					newRect2 = new PhantomRect(37f * (float)i / 1024f, 0.5f, 0.03515625f, 0.0703125f);
+					uvRect = new PhantomRect(37f * i / 1024f, 0.5f, 0.03515625f, 0.0703125f);
 				}
 				else
 				{
-					newRect2 = new PhantomRect(37f * (float)(i - 20) / 1024f, 0.57421875f, 0.03515625f, 0.0703125f);
+					uvRect = new PhantomRect(37f * (i - 20) / 1024f, 0.57421875f, 0.03515625f, 0.0703125f);
 				}
 			}
 			else
 			{
-				newRect = new PhantomRect(this.obderel30LineSkittleDrawCoords[i].x - num / 2f, this.obderel30LineSkittleDrawCoords[i].y - num2 / 2f, num, num2);
+				drawRect = new PhantomRect(this.obderel30LineSkittleDrawCoords[i].x - width / 2f, this.obderel30LineSkittleDrawCoords[i].y - height / 2f, width, height);
 				if (i < 15)
 				{
 					// The left and right offsets move only the 30-line layout, chosen by which
 					// side of the table the entry sits on.
-					newRect.x += this.drawRectOffsetL.x;
-					newRect.y += this.drawRectOffsetL.y;
+					drawRect.x += this.drawRectOffsetL.x;
+					drawRect.y += this.drawRectOffsetL.y;
 					// Tiles are 40 px apart; for example, marker 3 starts at u = 120 / 1024 ≈
 					// 0.117.
-					newRect2 = new PhantomRect(40f * (float)i / 1024f, 0f, 0.0390625f, 0.1015625f);
+					uvRect = new PhantomRect(40f * i / 1024f, 0f, 0.0390625f, 0.1015625f);
 				}
 				else
 				{
-					newRect.x += this.drawRectOffsetR.x;
-					newRect.y += this.drawRectOffsetR.y;
-					newRect2 = new PhantomRect(40f * (float)(i - 15) / 1024f, 0.1015625f, 0.0390625f, 0.1015625f);
+					drawRect.x += this.drawRectOffsetR.x;
+					drawRect.y += this.drawRectOffsetR.y;
+					uvRect = new PhantomRect(40f * (i - 15) / 1024f, 0.1015625f, 0.0390625f, 0.1015625f);
 				}
 			}
-			this.drawRects.Add(newRect);
-			this.uvs.Add(newRect2);
+			this.drawRects.Add(drawRect);
+			this.uvs.Add(uvRect);
 			// Bar width in screen units assumes a 1280 px wide reference; for example, bet 1 gives
 			// 8 / 1280 = 0.00625.
-			num = array[betPerLine] / 1280f;
-			num2 = 0.018055556f;
+			width = betBarWidths[betPerLine] / 1280f;
+			height = 0.018055556f;
 			if (this.totalNumberOfPaylines == 40)
 			{
-				newRect = new PhantomRect(this.obderel40LineSkittleDrawCoords[i].x - num / 2f, this.obderel40LineSkittleDrawCoords[i].y - num2 / 2f, num, num2);
+				drawRect = new PhantomRect(this.obderel40LineSkittleDrawCoords[i].x - width / 2f, this.obderel40LineSkittleDrawCoords[i].y - height / 2f, width, height);
 			}
 			else
 			{
-				newRect = new PhantomRect(this.obderel30LineSkittleDrawCoords[i].x - num / 2f, this.obderel30LineSkittleDrawCoords[i].y - num2 / 2f, num, num2);
+				drawRect = new PhantomRect(this.obderel30LineSkittleDrawCoords[i].x - width / 2f, this.obderel30LineSkittleDrawCoords[i].y - height / 2f, width, height);
 				if (i < 15)
 				{
-					newRect.x += this.drawRectOffsetL.x;
-					newRect.y += this.drawRectOffsetL.y;
+					drawRect.x += this.drawRectOffsetL.x;
+					drawRect.y += this.drawRectOffsetL.y;
 				}
 				else
 				{
-					newRect.x += this.drawRectOffsetR.x;
-					newRect.y += this.drawRectOffsetR.y;
+					drawRect.x += this.drawRectOffsetR.x;
+					drawRect.y += this.drawRectOffsetR.y;
 				}
 			}
 			// Source strip for the bar: bet level b starts at x = 601 + 12b px, and its width
 			// matches the bar width chosen above, so the texture is not stretched.
-			newRect2 = new PhantomRect((601f + 12f * (float)betPerLine) / 1024f, 0.00390625f, (float)array[betPerLine] / 1024f, 0.05078125f);
-			this.drawRects.Add(newRect);
-			this.uvs.Add(newRect2);
+			uvRect = new PhantomRect((601f + 12f * betPerLine) / 1024f, 0.00390625f, betBarWidths[betPerLine] / 1024f, 0.05078125f);
+			this.drawRects.Add(drawRect);
+			this.uvs.Add(uvRect);
 		}
 		this.RefreshMesh();
 	}
@@ -241,46 +241,46 @@ public class OBDERELSkittleRenderer
 	public void RefreshMesh()
 	{
 		PhantomPoint phantomPoint = new PhantomPoint();
-		Vector3[] array = new Vector3[this.drawRects.Size() * 4];
-		Vector2[] array2 = new Vector2[this.drawRects.Size() * 4];
-		int[] array3 = new int[this.drawRects.Size() * 6];
+		Vector3[] vertices = new Vector3[this.drawRects.Size() * 4];
+		Vector2[] texcoords = new Vector2[this.drawRects.Size() * 4];
+		int[] indices = new int[this.drawRects.Size() * 6];
 		for (int i = 0; i < this.drawRects.Size(); i++)
 		{
 			// Corners go top-left, bottom-left, bottom-right, top-right in screen space, then are
 			// converted to world space.
 			phantomPoint.Init(this.drawRects[i].x, this.drawRects[i].y + this.drawRects[i].h);
 			phantomPoint = DrawUtils.ConvertScreenSpacePointToWorldSpace(phantomPoint);
-			array[i * 4] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
+			vertices[i * 4] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
 			phantomPoint.Init(this.drawRects[i].x, this.drawRects[i].y);
 			phantomPoint = DrawUtils.ConvertScreenSpacePointToWorldSpace(phantomPoint);
-			array[i * 4 + 1] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
+			vertices[i * 4 + 1] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
 			phantomPoint.Init(this.drawRects[i].x + this.drawRects[i].w, this.drawRects[i].y);
 			phantomPoint = DrawUtils.ConvertScreenSpacePointToWorldSpace(phantomPoint);
-			array[i * 4 + 2] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
+			vertices[i * 4 + 2] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
 			phantomPoint.Init(this.drawRects[i].x + this.drawRects[i].w, this.drawRects[i].y + this.drawRects[i].h);
 			phantomPoint = DrawUtils.ConvertScreenSpacePointToWorldSpace(phantomPoint);
-			array[i * 4 + 3] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
+			vertices[i * 4 + 3] = new Vector3(phantomPoint.x, phantomPoint.y, 0f);
 			// V is flipped (1 - y) because atlas rects are measured from the top while Unity UVs
 			// start at the bottom.
-			array2[i * 4] = new Vector2(this.uvs[i].x, 1f - this.uvs[i].y - this.uvs[i].h);
-			array2[i * 4 + 1] = new Vector2(this.uvs[i].x, 1f - this.uvs[i].y);
-			array2[i * 4 + 2] = new Vector2(this.uvs[i].x + this.uvs[i].w, 1f - this.uvs[i].y);
-			array2[i * 4 + 3] = new Vector2(this.uvs[i].x + this.uvs[i].w, 1f - this.uvs[i].y - this.uvs[i].h);
+			texcoords[i * 4] = new Vector2(this.uvs[i].x, 1f - this.uvs[i].y - this.uvs[i].h);
+			texcoords[i * 4 + 1] = new Vector2(this.uvs[i].x, 1f - this.uvs[i].y);
+			texcoords[i * 4 + 2] = new Vector2(this.uvs[i].x + this.uvs[i].w, 1f - this.uvs[i].y);
+			texcoords[i * 4 + 3] = new Vector2(this.uvs[i].x + this.uvs[i].w, 1f - this.uvs[i].y - this.uvs[i].h);
 			// Two triangles per quad, (0,1,2) and (0,2,3), sharing the diagonal from corner 0 to
 			// corner 2.
-			array3[i * 6] = i * 4;
-			array3[i * 6 + 1] = i * 4 + 1;
-			array3[i * 6 + 2] = i * 4 + 2;
-			array3[i * 6 + 3] = i * 4;
-			array3[i * 6 + 4] = i * 4 + 2;
-			array3[i * 6 + 5] = i * 4 + 3;
+			indices[i * 6] = i * 4;
+			indices[i * 6 + 1] = i * 4 + 1;
+			indices[i * 6 + 2] = i * 4 + 2;
+			indices[i * 6 + 3] = i * 4;
+			indices[i * 6 + 4] = i * 4 + 2;
+			indices[i * 6 + 5] = i * 4 + 3;
 		}
 		// Clear comes first so that setting fewer vertices cannot leave old triangle indexes
 		// pointing past the end.
 		this.skittleMesh.Clear();
-		this.skittleMesh.vertices = array;
-		this.skittleMesh.uv = array2;
-		this.skittleMesh.triangles = array3;
+		this.skittleMesh.vertices = vertices;
+		this.skittleMesh.uv = texcoords;
+		this.skittleMesh.triangles = indices;
 		this.skittleMesh.RecalculateNormals();
 	}
 	/// <summary>

@@ -62,9 +62,9 @@ public class OBDERELSmallDashboardButton
 		}
 		ButtonEvent buttonEvent = new ButtonEvent();
 		PhantomPoint currentMouseCoord = PhantomUtil.GetCurrentMouseCoord();
-		bool flag = PhantomUtil.IsPointInRect(currentMouseCoord, this.moRect);
+		bool bMouseIn = PhantomUtil.IsPointInRect(currentMouseCoord, this.moRect);
 		// Fires on release over the button, with no check of where the press began.
-		if (Input.GetMouseButtonUp(0) && flag)
+		if (Input.GetMouseButtonUp(0) && bMouseIn)
 		{
 			if (this.buttonEventHandler != null)
 			{
@@ -74,13 +74,13 @@ public class OBDERELSmallDashboardButton
 			}
 		}
 		// Entering hover restarts the animation clock and frame.
-		if (flag && !this.bMousingOverLastFrame)
+		if (bMouseIn && !this.bMousingOverLastFrame)
 		{
 			this.bMousingOverLastFrame = true;
 			this.lastUpdateTime = PhantomUtil.PhantomGetTimeMS();
 			this.currentAnimFrame = 0;
 		}
-		else if (flag && this.bMousingOverLastFrame)
+		else if (bMouseIn && this.bMousingOverLastFrame)
 		{
 			// Moves one frame per 50 ms and wraps after frame 19, matching the 20 entries in
 			// animUVRects.
@@ -105,30 +105,30 @@ public class OBDERELSmallDashboardButton
 		// A disabled button still draws, using the greyed tile and its label.
 		if (!this.bEnabled)
 		{
-			this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.disabledUVRect, null);
-			this.atlasTexture.Draw(this.buttonLabelDrawRect, this.buttonLabelUVRect, null);
+			this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.disabledUVRect);
+			this.atlasTexture.Draw(this.buttonLabelDrawRect, this.buttonLabelUVRect);
 			return;
 		}
 		PhantomPoint currentMouseCoord = PhantomUtil.GetCurrentMouseCoord();
-		bool flag = PhantomUtil.IsPointInRect(currentMouseCoord, this.moRect);
-		if (flag)
+		bool bMouseIn = PhantomUtil.IsPointInRect(currentMouseCoord, this.moRect);
+		if (bMouseIn)
 		{
 			// While hovered with the button held, the pressed tile is shown instead of the base
 			// one.
 			if (Input.GetMouseButton(0))
 			{
-				this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.ocUVRect, null);
+				this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.ocUVRect);
 			}
 			else
 			{
-				this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.baseUVRect, null);
+				this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.baseUVRect);
 			}
 		}
 		else
 		{
-			this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.baseUVRect, null);
+			this.atlasTexture.Draw(this.drawRect, OBDERELSmallDashboardButton.baseUVRect);
 		}
-		this.atlasTexture.Draw(this.buttonLabelDrawRect, this.buttonLabelUVRect, null);
+		this.atlasTexture.Draw(this.buttonLabelDrawRect, this.buttonLabelUVRect);
 	}
 	public void SetMidPosition(PhantomPoint midPos)
 	{
