@@ -120,7 +120,7 @@ public class ModularSlotReel : SlotReel
 					// The speed reaches its floor halfway through the slow-down duration. For a
 					// duration of 1000 ms, 250 ms in gives frac 0.5 and 10 fps; from 500 ms on it
 					// stays at 5 fps.
-					float frac = Mathf.Min(Mathf.Max(0.0f, fElapsedTime / ((float)fReelSlowDownDuration/2.0f)), 1.0f);
+					float frac = Mathf.Min(Mathf.Max(0.0f, fElapsedTime / (fReelSlowDownDuration/2.0f)), 1.0f);
 					fFramesPerSecond[i] = 15 - 10*frac;
 				}				
 				

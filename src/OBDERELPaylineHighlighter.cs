@@ -55,7 +55,7 @@ public class OBDERELPaylineHighlighter
 
 		// All of the colors are handled mesh-side, including the blending due to the complex paylines.
 		paylineHighlightGameObject.renderer.material.color = Color.white;
-		paylineHighlightGameObject.renderer.material.mainTexture = (Texture) paylineHighlighterDrawable.texture;
+		paylineHighlightGameObject.renderer.material.mainTexture = paylineHighlighterDrawable.texture;
 		paylineHighlightGameObject.active = true;
 		paylineHighlightMesh = new Mesh();
 		paylineHighlightGameObject.GetComponent<MeshFilter>().mesh = paylineHighlightMesh;
@@ -91,7 +91,7 @@ public class OBDERELPaylineHighlighter
 		{
 			if (i == 0)
 			{
-				leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
+				leftCornerType = OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
 			}
 			else
 			{
@@ -100,18 +100,18 @@ public class OBDERELPaylineHighlighter
 				// example, rows 1 then 2 give 1, which selects LEFT_TOP_OPEN.
 				sideRowOffset = paylineShape.GetRowForReel(i) - paylineShape.GetRowForReel(i - 1);
 				if (sideRowOffset <= -2 || sideRowOffset >= 2)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
 				else if (sideRowOffset == 1)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_TOP_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_TOP_OPEN;
 				else if (sideRowOffset == -1)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_BOTTOM_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_BOTTOM_OPEN;
 				else if (sideRowOffset == 0)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_MIDDLE_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_MIDDLE_OPEN;
 			}
 
 			if ( i == symbolCount - 1)
 			{
-				rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
+				rightCornerType = OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
 			}
 			else
 			{
@@ -119,13 +119,13 @@ public class OBDERELPaylineHighlighter
 				// row.
 				sideRowOffset = paylineShape.GetRowForReel(i) - paylineShape.GetRowForReel(i + 1);
 				if (sideRowOffset <= -2 || sideRowOffset >= 2)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
 				else if (sideRowOffset == 1)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_TOP_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_TOP_OPEN;
 				else if (sideRowOffset == -1)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_BOTTOM_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_BOTTOM_OPEN;
 				else if (sideRowOffset == 0)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_MIDDLE_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_MIDDLE_OPEN;
 			}
 			CreateQuadsForSymbol(i, paylineShape.GetRowForReel(i), leftCornerType, rightCornerType);
 		}
@@ -181,7 +181,7 @@ public class OBDERELPaylineHighlighter
 			
 			if (i == 0)
 			{
-				leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
+				leftCornerType = OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
 			}
 			else
 			{
@@ -192,18 +192,18 @@ public class OBDERELPaylineHighlighter
 				else
 					sideRowOffset = reelPositions[i] - reelPositions[i-1];
 				if (sideRowOffset <= -2 || sideRowOffset >= 2)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_SIDE_CLOSED;
 				else if (sideRowOffset == 1)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_TOP_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_TOP_OPEN;
 				else if (sideRowOffset == -1)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_BOTTOM_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_BOTTOM_OPEN;
 				else if (sideRowOffset == 0)
-					leftCornerType = (int) OBDERELPaylineHighlighter.LEFT_MIDDLE_OPEN;
+					leftCornerType = OBDERELPaylineHighlighter.LEFT_MIDDLE_OPEN;
 			}
 			
 			if ( i == 4)
 			{
-				rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
+				rightCornerType = OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
 			}
 			else
 			{
@@ -212,13 +212,13 @@ public class OBDERELPaylineHighlighter
 				else
 					sideRowOffset = reelPositions[i] - reelPositions[i+1];
 				if (sideRowOffset <= -2 || sideRowOffset >= 2)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_SIDE_CLOSED;
 				else if (sideRowOffset == 1)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_TOP_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_TOP_OPEN;
 				else if (sideRowOffset == -1)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_BOTTOM_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_BOTTOM_OPEN;
 				else if (sideRowOffset == 0)
-					rightCornerType = (int) OBDERELPaylineHighlighter.RIGHT_MIDDLE_OPEN;
+					rightCornerType = OBDERELPaylineHighlighter.RIGHT_MIDDLE_OPEN;
 			}
 			
 			CreateQuadsForSymbol(i, reelPositions[i], leftCornerType, rightCornerType);

@@ -429,11 +429,11 @@ public class OBDERELPaylineRenderer : PaylineRenderer
 			// Each payline has its own texture column, 3 texels apart on a 128-wide sheet. For
 			// example, payline 2 gives 7/128. A zero width samples a single column, and more than
 			// 30 lines use the lower band of the texture.
-			uvRect = new PhantomRect ( ((1 + ((float) payline) * 3.0f)/128.0f), .53125f, 0.0f, .203125f);
+			uvRect = new PhantomRect ( ((1 + payline * 3.0f)/128.0f), .53125f, 0.0f, .203125f);
 		}
 		else
 		{
-			uvRect = new PhantomRect ( ((1 + ((float) payline) * 3.0f)/128.0f), .0f, 0.0f, .203125f);
+			uvRect = new PhantomRect ( ((1 + payline * 3.0f)/128.0f), .0f, 0.0f, .203125f);
 		}
 		paylineDrawable.DrawTexturedQuadsFromArray(new PhantomColor(1f, 1f, 1f, 1f), paylinePoints, 16, uvRect);				
 		
