@@ -64,10 +64,10 @@ public class MobileGameController : GameController
 			long maxDeposit = PersistentData.getBankroll();
 			// force a free deposit if we're broke and in non-tournament mode
 			if (maxDeposit == 0) {
-				PersistentData.addBankroll(10000);
-				maxDeposit = 10000;
+				PersistentData.addBankroll(INITIAL_DEPOSIT_AMOUNT);
+				maxDeposit = INITIAL_DEPOSIT_AMOUNT;
 			}
-			int deposit = (int)Mathf.Min(10000, maxDeposit);
+			int deposit = (int)Mathf.Min(INITIAL_DEPOSIT_AMOUNT, maxDeposit);
 			SlotEventDispatcher.Broadcast(new SlotEventInsertMoney(deposit, 0, false));
 		}
 	}

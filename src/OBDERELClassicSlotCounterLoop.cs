@@ -153,11 +153,11 @@ public class OBDERELClassicSlotCounterLoop
 		{
 			if (pStartup != null)
 			{
-				pStartup.SetFadeIn(duration, 100, 1);
+				pStartup.SetFadeIn(duration, 100, PhantomSample.PS_AUTO_PLAY);
 			}
 			else
 			{
-				pLoop.SetFadeIn (duration, 100, 2);
+				pLoop.SetFadeIn (duration, 100, PhantomSample.PS_AUTO_LOOP);
 			}
 			
 			if (pStinger != null)

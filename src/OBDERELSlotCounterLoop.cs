@@ -24,16 +24,13 @@ public class OBDERELSlotCounterLoop
 	}
 	public void Update()
 	{
-		SlotCreditCounterStates slotCreditCounterStates = this.eState;
-		if (slotCreditCounterStates != SlotCreditCounterStates.LOOPING)
+		if (this.eState != SlotCreditCounterStates.LOOPING)
 		{
-			if (slotCreditCounterStates == SlotCreditCounterStates.PLAYING_STINGER)
+			if (this.eState == SlotCreditCounterStates.PLAYING_STINGER)
 			{
 				// Time since the loop started, compared with the end of the beat Stop fell in; for
 				// example, with 125 ms beats and Stop at 300 ms, beat point 2 ends at 375 ms.
-				float num = PhantomUtil.PhantomGetTimeMS() - this.fEnderTimer;
-				float num2 = ((float)this.iEnderBeatPoint + 1f) * this.fBeatTime;
-				if (num >= num2)
+				if (PhantomUtil.PhantomGetTimeMS() - this.fEnderTimer >= (this.iEnderBeatPoint + 1f) * this.fBeatTime)
 				{
 					this.eState = SlotCreditCounterStates.IDLE;
 					if (this.pStinger != null)
@@ -98,7 +95,7 @@ public class OBDERELSlotCounterLoop
 	{
 		if (this.eState == SlotCreditCounterStates.LOOPING)
 		{
-			this.pLoop.SetFadeIn(duration, 100, 16);
+			this.pLoop.SetFadeIn(duration, 100, PhantomSample.PS_NO_PLAYBACK_CHANGE);
 			if (this.pStinger != null)
 			{
 				this.pStinger.SetVolume(100);
