@@ -210,7 +210,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 		m_iNumberOfSmallPaySounds = THE_HEIST_NUMBER_OF_SMALL_PAY_SOUNDS;
 		m_iNumberOfNormalPayCounterLoops = THE_HEIST_NUMBER_OF_COUNTER_LOOPS;
 
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < THE_HEIST_NUMBER_OF_BONUS_TRIGGERS; i++) {
 			hasCrewMember[i] = false;
 		}
 		
@@ -223,31 +223,31 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 		
 		// symbol payout multipliers
 		iSymbolRank[THE_HEIST_SYMBOL_WILD] = 0;
-		iSymbolRank[2] =  1;	//ANIM_DIAMOND
+		iSymbolRank[THE_HEIST_SYMBOL_DIAMOND] =  1;	//ANIM_DIAMOND
 		
-		iSymbolRank[10] = 2;	//ANIM_GUARD			
+		iSymbolRank[THE_HEIST_SYMBOL_SECURITY_GUARD] = 2;	//ANIM_GUARD			
 		
-		iSymbolRank[3] =  3;	//ANIM_DYNAMITE
+		iSymbolRank[THE_HEIST_SYMBOL_DYNAMITE] =  3;	//ANIM_DYNAMITE
 		
-		iSymbolRank[9] =  4;	//ANIM_CAM
+		iSymbolRank[THE_HEIST_SYMBOL_SECURITY_CAM] =  4;	//ANIM_CAM
 		
-		iSymbolRank[4] =  5;	//ANIM_FLASHLIGHT
+		iSymbolRank[THE_HEIST_SYMBOL_FLASHLIGHT] =  5;	//ANIM_FLASHLIGHT
 		
-		iSymbolRank[6] =  6;	//ANIM_MONEY
+		iSymbolRank[THE_HEIST_SYMBOL_MONEY_STACK] =  6;	//ANIM_MONEY
 		
-		iSymbolRank[0] =  7;	//'A' CARD ANIM_PICKEM
+		iSymbolRank[THE_HEIST_SYMBOL_ARTWORK] =  7;	//'A' CARD ANIM_PICKEM
 		
-		AddSymbolPay(0, 0, 0, 5, 25, 100);	// ANIM_PICKEM
-		AddSymbolPay(1, 0, 0, 0, 0, 0);		// ANIM_BONUS
-		AddSymbolPay(2, 0, 0, 50, 150, 500);	// ANIM_DIAMOND
-		AddSymbolPay(3, 0, 0, 10, 75, 250);	// ANIM_DYNAMITE
-		AddSymbolPay(4, 0, 0, 10, 50, 150);	// ANIM_FLASHLIGHT
-		AddSymbolPay(5, 0, 0, 2, 10, 50);	// ANIM_MARTINI
-		AddSymbolPay(6, 0, 0, 5, 35, 125);	// ANIM_MONEY
-		AddSymbolPay(7, 0, 0, 2, 15, 75);	// ANIM_PISTOL
-		AddSymbolPay(8, 0, 0, 3, 20, 80);	// ANIM_SCATTER
-		AddSymbolPay(9, 0, 0, 10, 75, 200);	// ANIM_CAM
-		AddSymbolPay(10, 0, 0, 30, 75, 500);	// ANIM_GUARD		
+		AddSymbolPay(THE_HEIST_SYMBOL_ARTWORK, 0, 0, 5, 25, 100);	// ANIM_PICKEM
+		AddSymbolPay(THE_HEIST_SYMBOL_BONUS, 0, 0, 0, 0, 0);		// ANIM_BONUS
+		AddSymbolPay(THE_HEIST_SYMBOL_DIAMOND, 0, 0, 50, 150, 500);	// ANIM_DIAMOND
+		AddSymbolPay(THE_HEIST_SYMBOL_DYNAMITE, 0, 0, 10, 75, 250);	// ANIM_DYNAMITE
+		AddSymbolPay(THE_HEIST_SYMBOL_FLASHLIGHT, 0, 0, 10, 50, 150);	// ANIM_FLASHLIGHT
+		AddSymbolPay(THE_HEIST_SYMBOL_MARTINI, 0, 0, 2, 10, 50);	// ANIM_MARTINI
+		AddSymbolPay(THE_HEIST_SYMBOL_MONEY_STACK, 0, 0, 5, 35, 125);	// ANIM_MONEY
+		AddSymbolPay(THE_HEIST_SYMBOL_PISTOL, 0, 0, 2, 15, 75);	// ANIM_PISTOL
+		AddSymbolPay(THE_HEIST_SYMBOL_SCATTER, 0, 0, 3, 20, 80);	// ANIM_SCATTER
+		AddSymbolPay(THE_HEIST_SYMBOL_SECURITY_CAM, 0, 0, 10, 75, 200);	// ANIM_CAM
+		AddSymbolPay(THE_HEIST_SYMBOL_SECURITY_GUARD, 0, 0, 30, 75, 500);	// ANIM_GUARD		
 		AddSymbolPay(THE_HEIST_SYMBOL_SPECIAL, 0, 0, 0, 0, 0);	// ANIM_SPECIAL
 		AddSymbolPay(THE_HEIST_SYMBOL_WILD, 0, 0, 75, 500, 3000);	// ANIM_WILD
 	}
@@ -639,7 +639,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 	}
 
 	public override string GetWinningSymbolSoundFilename() {
-		int highestRank = 0;
+		int highestWinSymbol = 0;
 		int highestWin = -1;
 		string currentSoundFile = "";
 		string[] soundFiles = new string[THE_HEIST_SYMBOL_COUNT];
@@ -673,7 +673,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					if (info.IsWinningSymbolType(j)) {
 						if (info.creditsWon > highestWin && soundFiles[j].Length > 0) {
 							highestWin = info.creditsWon;
-							highestRank = j;
+							highestWinSymbol = j;
 						}
 						// Only the first matching symbol type per line is considered, in ascending
 						// symbol index.
@@ -683,16 +683,16 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 			} else if (info.winningLineType == WinningLineTypes.SPECIFIC_SYMBOLS) {
 				if (info.IsWinningSymbolType(GetScatterSymbol()) && info.creditsWon > highestWin && soundFiles[GetScatterSymbol()].Length > 0) {
 					highestWin = info.creditsWon;
-					highestRank = GetScatterSymbol();
+					highestWinSymbol = GetScatterSymbol();
 				}
 			}
 		}
 		
 		if (highestWin > 0) {
-			if (highestRank == GetWildSymbol()) {
+			if (highestWinSymbol == GetWildSymbol()) {
 				m_bNeedToPlayWinningWildSound = false;
 			}
-			currentSoundFile = soundFiles[highestRank];
+			currentSoundFile = soundFiles[highestWinSymbol];
 		}
 		return currentSoundFile;
 	}
@@ -829,7 +829,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 	}
 
 	protected override void AddPrePayBonusRoundsToQueue(PhantomArrayList<BonusInformation> pQueue) {
-		bool noSkip = false;
+		bool skipAnimations = false;
 		
 		// free spins to award additional crew members, no interactivity
 		if (m_bDoingFreeSpins) {
@@ -884,7 +884,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					}
 				}
 				
-				if (noSkip) {
+				if (skipAnimations) {
 					pArgs.fTimeToShowTriggered = 0;
 				}
 				
@@ -942,7 +942,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					pArgs.line.AddSymbolOfInterest(4, j);
 				}
 			}
-			if (noSkip) {
+			if (skipAnimations) {
 				pArgs.fTimeToShowTriggered = 0;
 			}
 			AddBonusToQueue(pArgs, pQueue);
@@ -974,7 +974,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 	public override void InitBonus() {
 		// set this to true to always skip all the bonus animations and go straight to final payoffs
 		// very useful for debugging with AET's because bonus animations don't show on playout windows
-		bool noSkip = false;
+		bool skipAnimations = false;
 		base.InitBonus();
 		
 		switch (GetCurrentBonusID()) {
@@ -986,7 +986,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 				int hasntReceivedCount = 0;
 				// -1 means no crew member is on offer. It only stays -1 when every member is
 				// already held, and then no value is negated.
-				pickemCrewMember.value = 0-1;
+				pickemCrewMember.value = -1;
 				// The start level is 0 to 2 and the step is 1 or 2. Both steps are coprime with 3,
 				// so the three safes always get a permutation of 1x, 2x and 3x the total bet. For
 				// example, start 1 with step 2 gives 2x, 1x, 3x.
@@ -1024,7 +1024,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					pickemText[i].Update();
 				}
 				
-				if (noSkip) {
+				if (skipAnimations) {
 					pickemSafePicked = 0;
 					m_eSubGameState = TheHeistStates.INITIAL_STATE;
 					if (pickemValues[pickemSafePicked].getint() >= 0) {
@@ -1052,7 +1052,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					// 1 in 3 chance to get the animation
 					if (hasCrewMember[i] && UnityEngine.Random.Range(0, THE_HEIST_NUMBER_OF_BONUS_TRIGGERS) == 0) {
 						freeSpinCrewSelected[i] = true;
-						if (!noSkip) {
+						if (!skipAnimations) {
 							freeSpinCrewPopoutSprites[i].QueueMove(PhantomUtil.PhantomGetTimeMS()+offset, freeSpinCrewPopoutStart, freeSpinCrewPopoutEnd, 500);
 							freeSpinCrewPopoutSprites[i].QueuePlaySound(PhantomUtil.PhantomGetTimeMS()+offset, crewActivatedSounds[i]);
 							freeSpinCrewPopoutSprites[i].QueueMove(PhantomUtil.PhantomGetTimeMS()+offset+500*3, freeSpinCrewPopoutEnd, freeSpinCrewPopoutStart, 500);
@@ -1101,7 +1101,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 				for (int x = 0; x < 5; x++) {
 					for (int y = 0; y < 4; y++) {
 						if (safecrackerDroppingSafeOnSymbol[x,y]) {
-							if (!noSkip) {
+							if (!skipAnimations) {
 								safecrackerSafeAnimations[x,y].SetCurrentFrame(0);
 								safecrackerSafeSprites[x,y].SetMidPosition(SlotUtilityFunctions.GetSymbolMidPosition(x,y+1,m_eSlotType).x, -1f/6f);
 								// random delay before falling down
@@ -1113,7 +1113,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 								safecrackerSafeSprites[x,y].QueueStartAnimation(PhantomUtil.PhantomGetTimeMS()+delay+1000);
 								// safeValueIndex counts dropped safes, at most 4, so it stays
 								// below THE_HEIST_MAX_SAFE.
-								safecrackerSafeSprites[x,y].QueuePlaySound(PhantomUtil.PhantomGetTimeMS()+delay, bonusSafeLand[safeValueIndex, UnityEngine.Random.Range(0, 3)]);
+								safecrackerSafeSprites[x,y].QueuePlaySound(PhantomUtil.PhantomGetTimeMS()+delay, bonusSafeLand[safeValueIndex, UnityEngine.Random.Range(0, THE_HEIST_NUMBER_OF_BONUS_TRIGGERS)]);
 								safecrackerSafeSprites[x,y].QueuePlaySound(PhantomUtil.PhantomGetTimeMS()+delay, bonusSafeDialSound[safeValueIndex]);
 							}
 							safeValueIndex++;
@@ -1158,7 +1158,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 							
 							// this whole thing has a random delay of up to 500 ms, then uses skewed parabolas to move stuff
 							float delay = UnityEngine.Random.Range(0, 500);
-							if (!noSkip) {
+							if (!skipAnimations) {
 								demolitionsGuyDynamiteSprites[x,y].SetVisible(true);
 								demolitionsGuyDynamiteSprites[x,y].SetMidPosition(new PhantomPoint(-0.14648438f, 0.32552084f));
 								// go outside the reels then skewparabola it to the wild
@@ -1204,7 +1204,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 				int[] weightedChances = {2,2,2,3,3,3,4,4,4,5,5,6,7,8,9}; //weighted towards lower multis
 				techWizMultiplier.value = weightedChances[UnityEngine.Random.Range(0, weightedChances.Length)];
 				
-				if (!noSkip) {
+				if (!skipAnimations) {
 					// some hacky magic to queue up all these animations to happen when the laptop
 					// initially pops up it looks like it they some kind of nifty animation
 					techWizIntroSprite.SetCurrentTile(0);
@@ -1437,7 +1437,7 @@ public class TheHeistSlotGame : PhantomFiveReelSlotGame {
 					case TheHeistStates.REVEALING_PRIZES : {
 						RenderTransform transform = new RenderTransform();
 						// The prize alpha ramps from 0 to 1 between 1500 and 2000 ms after the
-						// pick. The sound at 1407 fires on the first frame where it is above 0.
+						// pick. The sound fires on the first frame where it is above 0.
 						transform.color.a = UnityEngine.Mathf.Min(1f, UnityEngine.Mathf.Max(0f, (PhantomUtil.PhantomGetTimeMS() - pickemTimer-1500)/500.0f));
 						pickemBackground.DrawMid(pickemBackgroundCoord, null);
 						for (int i = 0; i < THE_HEIST_NUMBER_OF_BONUS_TRIGGERS; i++) {
