@@ -107,8 +107,7 @@ public class OBDERELBigDashboardButton
 		}
 		else
 		{
-			// Leaving the rect, and any frame where Update returns early while disabled, resets
-			// the frame so the next hover starts clean.
+			// Leaving the rect resets the frame so the next hover starts clean.
 			bMousingOverLastFrame = false;
 			currentAnimFrame = 0;
 		}

@@ -789,7 +789,7 @@ public class OBDERELClassicCaseSlotGame : FiveReelSlotGame
 		int totalWinAmount = GetTotalWinAmount();
 		// A big win is a total of more than 100 times the full bet. For example, 5 per line on 20
 		// lines gives a bet of 100, so any total over 10000 starts the coin spray.
-		if(GetTotalWinAmount() > 100 * m_iBetPerLine * m_iPaylinesBetCount)
+		if(totalWinAmount > 100 * m_iBetPerLine * m_iPaylinesBetCount)
 		{
 			bShowingBigWin = true;
             // The spray is queued with the current time. PreSpinCleanUp queues its stop and clears

@@ -550,9 +550,9 @@ public class OBDERELClassicPaylineRenderer : PaylineRenderer
 				// payline advancing every 125 ms since the last payline change. Example: payline
 				// 22 at 400 ms gives frame 2*7 + 3 = 17.
 				float timeSince = PhantomUtil.PhantomGetTimeMS() - fLastPaylineChangedTime;
-				int percentThrough = (int)(timeSince/125);
+				int framesElapsed = (int)(timeSince/125);
 				
-				int frame = ((payline%20)*7) + percentThrough%7;
+				int frame = ((payline%20)*7) + framesElapsed%7;
 				
 				rightToLeftPayboxTileMap.DrawMid (frame, symbolMidPosition, null);
 			}

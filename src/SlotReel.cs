@@ -235,7 +235,7 @@ public class SlotReel
 		// We are clamping the time so hitting that spin button has meaningful scope.
 		float fTimeSinceLastUpdate = Mathf.Min(Mathf.Max(0.0f, ((float)PhantomUtil.PhantomGetTimeMS() - lastUpdateTimeMS)), 1000.0f); 
 		// Useful for our math and whats being added to the list.
-		int reelIndex = 0;
+		int symbolIndex = 0;
         bool handleReelAdjustmentNextFrame = false;
 		
 		// State machine for the reel
@@ -306,9 +306,9 @@ public class SlotReel
                         handleReelAdjustmentNextFrame = false;
 						fCurrentYOffset -= fSlotSymbolHeight;
 						// Move all the slot sybols down a space.
-						for(reelIndex = 5; reelIndex > 0; reelIndex--)
+						for(symbolIndex = 5; symbolIndex > 0; symbolIndex--)
 						{
-							slotSymbolTypes[reelIndex] = slotSymbolTypes[reelIndex - 1];
+							slotSymbolTypes[symbolIndex] = slotSymbolTypes[symbolIndex - 1];
 						}
 						// Put a new one on the start.
 						slotSymbolTypes[0] = iReelStrip[iNextReelStop];
@@ -386,9 +386,9 @@ public class SlotReel
                         handleReelAdjustmentNextFrame = false;
 						fCurrentYOffset += fSlotSymbolHeight;
 						// Move all the slot sybols down a space and 1 for the top invisible symbol
-						for(reelIndex = 0; reelIndex < 5; reelIndex++)
+						for(symbolIndex = 0; symbolIndex < 5; symbolIndex++)
 						{
-							slotSymbolTypes[reelIndex] = slotSymbolTypes[reelIndex + 1];
+							slotSymbolTypes[symbolIndex] = slotSymbolTypes[symbolIndex + 1];
 						}
 						// Put a new one on the start.
 						slotSymbolTypes[SlotUtilityFunctions.GetSlotRowCount(m_eSlotType) + 1] = iReelStrip[iNextReelStop];
@@ -555,9 +555,9 @@ public class SlotReel
 					if(fCurrentYOffset > fSlotSymbolHeight)
 					{
 						// Move all the slot sybols down a space and 1 for the top invisible symbol
-						for(reelIndex = 5; reelIndex > 0; reelIndex--)
+						for(symbolIndex = 5; symbolIndex > 0; symbolIndex--)
 						{
-							slotSymbolTypes[reelIndex] = slotSymbolTypes[reelIndex - 1];
+							slotSymbolTypes[symbolIndex] = slotSymbolTypes[symbolIndex - 1];
 						}
 						// Put a new one on the start.
 						slotSymbolTypes[0] = iReelStrip[iNextReelStop];
@@ -590,9 +590,9 @@ public class SlotReel
 					if(fCurrentYOffset < -fSlotSymbolHeight)
 					{
 						// Move all the slot sybols down a space and 1 for the top invisible symbol
-						for(reelIndex = 0; reelIndex < 5; reelIndex++)
+						for(symbolIndex = 0; symbolIndex < 5; symbolIndex++)
 						{
-							slotSymbolTypes[reelIndex] = slotSymbolTypes[reelIndex + 1];
+							slotSymbolTypes[symbolIndex] = slotSymbolTypes[symbolIndex + 1];
 						}
 						// Put a new one on the start.
 						slotSymbolTypes[SlotUtilityFunctions.GetSlotRowCount(m_eSlotType) + 1] = iReelStrip[iNextReelStop];

@@ -69,7 +69,7 @@ public class Util {
 		if (ones == 2) return final + "nd";
 		if (ones == 3) return final + "rd";
 		 
-		return final = final + "th";
+		return final + "th";
 	}
 	
 }
